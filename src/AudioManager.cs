@@ -81,7 +81,7 @@ public class AudioManager : MonoBehaviour
 					}
 					break;
 				case 2:
-					if(level > 20 && level < 31)
+					if(level > 20 && level < 41)
 					{
 					}
 					else
@@ -114,9 +114,9 @@ public class AudioManager : MonoBehaviour
 			audio.Play();
 			currentChapter = 1;
 		}
-		else if (level < 31 && level > 20) 
+		else if (level < 41 && level > 20) 
 		{
-			//Level 21 - 30 -> MusicPlayer Level 2
+			//Level 21 - 40 -> MusicPlayer Level 2
 			audio.clip = autumnMusic;
 			audio.Play();
 			currentChapter = 2;

@@ -100,6 +100,9 @@ public class MainMenuManager : MonoBehaviour {
 		restoreSetting = GameObject.Find ("RestorePurchaseText").transform;
 		aboutContentText = GameObject.Find ("AboutContentText").transform;
 
+		musicSetting.GetComponentInChildren<tk2dUIItem> ().OnClick += musicSettingPressed;
+		soundSetting.GetComponentInChildren<tk2dUIItem> ().OnClick += soundSettingPressed;
+
 		foreground = GameObject.Find ("ForegroundOverlay").GetComponent<Overlay> ();
 
 		levelPicker = gameObject.GetComponent<LevelPicker> ();
@@ -236,6 +239,9 @@ public class MainMenuManager : MonoBehaviour {
 		world2Purchased = true;
 		world3Purchased = true;
 
+		levelPicker.Chapter2Purchased ();
+		levelPicker.Chapter3Purchased ();
+
 		if (currentState != MenuState.Settings) {
 			onIAPMenuClose ();
 		}
@@ -253,6 +259,19 @@ public class MainMenuManager : MonoBehaviour {
 		backBtn.neighborBelow = musicSetting.GetComponentInChildren<tk2dUIItem> ();
 		backBtn.neighborRight = musicSetting.GetComponentInChildren<tk2dUIItem> ();
 		focusController.setFocus (musicSetting.GetComponentInChildren<tk2dUIItem>());
+	}
+
+	// Each setting is saved under the pref that AudioManager reads at start
+	void musicSettingPressed() {
+		bool enabled = PlayerPrefs.GetInt ("musicEnabled", 1) != 1;
+		PlayerPrefs.SetInt ("musicEnabled", enabled ? 1 : 0);
+		AudioManager.Instance.applyMusicSetting (enabled);
+	}
+
+	void soundSettingPressed() {
+		bool enabled = PlayerPrefs.GetInt ("sound", 1) != 1;
+		PlayerPrefs.SetInt ("sound", enabled ? 1 : 0);
+		AudioManager.Instance.applySoundSetting (enabled);
 	}
 
 	void aboutBtnPressed() {

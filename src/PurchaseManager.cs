@@ -41,4 +41,10 @@ public class PurchaseManager : MonoBehaviour {
 			mainMenuManager.purchaseCompleted(3);
 		}
     }
+
+	// PurchaseRestorer sends "Restore"; the store reports each restored item to CompletePurchase
+	public void Restore()
+	{
+		GameObject.Find("Wrapper").GetComponent<WrapperCS>().WrapperRestorePurchases();
+	}
 }

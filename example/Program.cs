@@ -1,0 +1,89 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using InControl;
+using UnityEngine;
+
+/// <summary>
+/// The start: does Unity's part. It loads scene 0, runs frames of 1/60 s, and turns the commands on
+/// standard input, one a line, into touches, keys, pad presses and triggers.
+/// </summary>
+public static class Program
+{
+    const float FrameTime = 1f / 60f;
+
+    public static void Main()
+    {
+        Start();
+        for (string line; (line = Console.ReadLine()) != null;) Run(line);
+    }
+
+    /// <summary>A fresh start from scene 0, which opens the main menu.</summary>
+    public static void Start()
+    {
+        Host.BuildScene = Scenes.Build;
+        Host.Begin(0);
+        Wait(1f);
+    }
+
+    public static void Wait(float seconds)
+    {
+        for (int i = 0; i < Math.Round(seconds / FrameTime); i++) Host.Frame(FrameTime);
+    }
+
+    /// <summary>Runs one command; an input runs one frame after it.</summary>
+    public static void Run(string line)
+    {
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return;
+        try
+        {
+            switch (words[0])
+            {
+                case "wait": Wait(float.Parse(words[1], CultureInfo.InvariantCulture)); return;
+                case "show": Console.WriteLine(Show(words[1])); return;
+                case "click": Item(words[1]).SimulateClick(); break;
+                case "hold": Item(words[1]).SimulateDown(); break;
+                case "release": Item(words[1]).SimulateUp(); break;
+                case "key": Host.PressKey(Enum.Parse<KeyCode>(words[1])); break;
+                case "pad": InputManager.ActiveDevice.GetControl(Enum.Parse<InputControlType>(words[1])).Press(); break;
+                case "enter": Touch(words, "OnTriggerEnter2D"); break;
+                case "exit": Touch(words, "OnTriggerExit2D"); break;
+                default: throw new ArgumentException("unknown command " + words[0]);
+            }
+            Host.Frame(FrameTime);
+        }
+        catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException)
+        {
+            Console.WriteLine("error: " + (e is IndexOutOfRangeException ? "missing argument" : e.Message));
+        }
+    }
+
+    /// <summary>The physics' part: OBJECT's collider enters or leaves TRIGGER.</summary>
+    static void Touch(string[] words, string message)
+    {
+        Collider2D collider = Find(words[2]).transform.GetComponentInChildren<Collider2D>();
+        if (collider == null) throw new ArgumentException(words[2] + " has no collider");
+        Find(words[1]).SendMessage(message, collider);
+    }
+
+    static GameObject Find(string name)
+    {
+        return GameObject.Find(name) ?? throw new ArgumentException("no active object " + name);
+    }
+
+    static tk2dUIItem Item(string name)
+    {
+        return Find(name).transform.GetComponentInChildren<tk2dUIItem>() ?? throw new ArgumentException(name + " has no item");
+    }
+
+    static string Show(string name)
+    {
+        GameObject go = Host.Objects.FirstOrDefault(o => o.name == name) ?? throw new ArgumentException("no object " + name);
+        string shown = name + ": " + (go.activeInHierarchy ? "active" : "inactive") + " at " + go.transform.position;
+        if (go.GetComponent<tk2dTextMesh>() is tk2dTextMesh text) shown += ", text \"" + text.text + "\"";
+        if (go.GetComponent<tk2dSprite>() is tk2dSprite sprite) shown += ", colour " + sprite.color;
+        if (go.GetComponent<tk2dUIItem>() is tk2dUIItem item) shown += ", item " + (item.enabled ? "enabled" : "disabled");
+        return shown;
+    }
+}
