@@ -104,9 +104,9 @@ namespace Holoville.HOTween
                 elapsed += timeScaleIndependent ? Time.unscaledDeltaTime : Time.deltaTime;
                 int loop = (int)(elapsed / duration);
                 bool done = loops >= 0 && loop >= loops;
-                float t = done ? (loops % 2 == 0 ? 0f : 1f) : (elapsed - loop * duration) / duration;
-                if (!done && loop % 2 == 1) t = 1f - t;
-                Set(target, member, Lerp(from, to, Ease(t)));
+                float t = (elapsed - loop * duration) / duration;
+                if (loop % 2 == 1) t = 1f - t;
+                Set(target, member, done ? (loops % 2 == 0 ? from : to) : Lerp(from, to, Ease(t)));
                 return !done;
             }
 

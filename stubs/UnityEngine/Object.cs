@@ -15,7 +15,13 @@ namespace UnityEngine
 
         public virtual string name { get; set; }
 
-        public static implicit operator bool(Object o) { return o != null && !o.destroyed; }
+        public static implicit operator bool(Object o) { return (object)o != null && !o.destroyed; }
+
+        /// <summary>As in Unity, a destroyed object equals null.</summary>
+        public static bool operator ==(Object a, Object b) { return a ? (object)a == b : !b; }
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+        public override bool Equals(object o) { return base.Equals(o); }
+        public override int GetHashCode() { return base.GetHashCode(); }
 
         public static void Destroy(Object o)
         {
