@@ -31,7 +31,8 @@ public static class Program
         for (int i = 0; i < Math.Round(seconds / FrameTime); i++) Host.Frame(FrameTime);
     }
 
-    /// <summary>Runs one command; an input runs one frame after it.</summary>
+    /// <summary>Runs one command; an input runs one frame after it, and one more where that frame
+    /// loaded a scene, so that its scripts start.</summary>
     public static void Run(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -51,7 +52,7 @@ public static class Program
                 case "exit": Touch(words, "OnTriggerExit2D"); break;
                 default: throw new ArgumentException("unknown command " + words[0]);
             }
-            Host.Frame(FrameTime);
+            if (Host.Frame(FrameTime)) Host.Frame(FrameTime);
         }
         catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException)
         {
