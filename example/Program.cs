@@ -37,35 +37,36 @@ public static class Program
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
+        string Arg(int i) { return i < words.Length ? words[i] : throw new ArgumentException("missing argument"); }
         try
         {
             switch (words[0])
             {
-                case "wait": Wait(float.Parse(words[1], CultureInfo.InvariantCulture)); return;
-                case "show": Console.WriteLine(Show(words[1])); return;
-                case "click": Item(words[1]).SimulateClick(); break;
-                case "hold": Item(words[1]).SimulateDown(); break;
-                case "release": Item(words[1]).SimulateUp(); break;
-                case "key": Host.PressKey(Enum.Parse<KeyCode>(words[1])); break;
-                case "pad": InputManager.ActiveDevice.GetControl(Enum.Parse<InputControlType>(words[1])).Press(); break;
-                case "enter": Touch(words, "OnTriggerEnter2D"); break;
-                case "exit": Touch(words, "OnTriggerExit2D"); break;
+                case "wait": Wait(float.Parse(Arg(1), CultureInfo.InvariantCulture)); return;
+                case "show": Console.WriteLine(Show(Arg(1))); return;
+                case "click": Item(Arg(1)).SimulateClick(); break;
+                case "hold": Item(Arg(1)).SimulateDown(); break;
+                case "release": Item(Arg(1)).SimulateUp(); break;
+                case "key": Host.PressKey(Enum.Parse<KeyCode>(Arg(1))); break;
+                case "pad": InputManager.ActiveDevice.GetControl(Enum.Parse<InputControlType>(Arg(1))).Press(); break;
+                case "enter": Touch(Arg(1), Arg(2), "OnTriggerEnter2D"); break;
+                case "exit": Touch(Arg(1), Arg(2), "OnTriggerExit2D"); break;
                 default: throw new ArgumentException("unknown command " + words[0]);
             }
             if (Host.Frame(FrameTime)) Host.Frame(FrameTime);
         }
-        catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException)
+        catch (Exception e)
         {
-            Console.WriteLine("error: " + (e is IndexOutOfRangeException ? "missing argument" : e.Message));
+            Console.WriteLine("error: " + e.Message);
         }
     }
 
     /// <summary>The physics' part: OBJECT's collider enters or leaves TRIGGER.</summary>
-    static void Touch(string[] words, string message)
+    static void Touch(string trigger, string other, string message)
     {
-        Collider2D collider = Find(words[2]).transform.GetComponentInChildren<Collider2D>();
-        if (collider == null) throw new ArgumentException(words[2] + " has no collider");
-        Find(words[1]).SendMessage(message, collider);
+        Collider2D collider = Find(other).transform.GetComponentInChildren<Collider2D>();
+        if (collider == null) throw new ArgumentException(other + " has no collider");
+        Find(trigger).SendMessage(message, collider);
     }
 
     static GameObject Find(string name)
