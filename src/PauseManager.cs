@@ -1,5 +1,4 @@
 using UnityEngine;
-using Holoville.HOTween;
 using InControl;
 
 /// <summary>
@@ -26,14 +25,8 @@ public class PauseManager : MonoBehaviour {
 		}
 	}
 
-	// Takes the in-level controls off the screen, at once or with a tween
+	// Takes the in-level controls off the screen at once, as the level ends
 	public void moveGameUIOff(bool tween) {
-		Vector3 offPosition = new Vector3(0f, -20f, 0f);
-		if (tween) {
-			HOTween.To(gameUI, 0.5f, new TweenParms().Prop("localPosition", offPosition)
-			                                         .UpdateType(UpdateType.TimeScaleIndependentUpdate));
-		} else {
-			gameUI.localPosition = offPosition;
-		}
+		gameUI.localPosition = new Vector3(0f, -20f, 0f);
 	}
 }

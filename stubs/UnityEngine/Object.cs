@@ -131,12 +131,7 @@ namespace UnityEngine
             if (!activeInHierarchy) return;
             bool received = false;
             foreach (MonoBehaviour script in components.OfType<MonoBehaviour>().ToList())
-            {
-                MethodInfo m = Host.FindMethod(script.GetType(), methodName);
-                if (m == null) continue;
-                received = true;
-                Host.Call(script, m, m.GetParameters().Length == 0 ? null : new[] { value });
-            }
+                received |= Host.Invoke(script, methodName, value);
             if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
