@@ -49,11 +49,19 @@ public static class Scenes
         tk2dUIItem back = Item("BackButton", menu.transform, -4.8f, -5.6f);
         Item("NextChapterBtn", menu.transform, 90, -5);
         Item("PrevChapterBtn", menu.transform, -90, -5);
-        Item("LockBtn1", menu.transform, 0, 50);
-        Item("LockBtn2", menu.transform, 0, 50);
 
         Transform titles = Obj("Chapter Titles", menu.transform, 0, -50).transform;
-        for (int c = 1; c <= 3; c++) Text("Chapter" + c + "Title", titles, "Chapter " + c).transform.localPosition = new Vector3((c - 1) * 120, 0, 0);
+        for (int c = 1; c <= 3; c++)
+        {
+            Transform title = Text("Chapter" + c + "Title", titles, "Chapter " + c).transform;
+            title.localPosition = new Vector3((c - 1) * 120, 0, 0);
+            if (c == 1) continue;
+            // The lock lies in front of its chapter's 20 buttons, which stand 20.5 above the title
+            // once both are in, and slides with the title.
+            tk2dUIItem chapterLock = Item("LockBtn" + (c - 1), title, 0, 20.5f);
+            chapterLock.areaWidth = 50;
+            chapterLock.areaHeight = 32;
+        }
 
         Transform hcButtons = Obj("HardcoreLevelButtons", menu.transform, 0, -140).transform;
         var chapterButtons = new tk2dUIItem[3];
@@ -79,7 +87,7 @@ public static class Scenes
         for (int i = 0; i < 4; i++)
         {
             GameObject row = Obj(settingRows[i], menu.transform, 100, 12 - 12 * i);
-            settingItems[i] = Item(settingRows[i].Replace("Text", "Button"), row.transform, 30, 0);
+            settingItems[i] = Item(settingRows[i].Replace("Text", "Button"), row.transform, -20, 0);
         }
         settingItems[3].gameObject.AddComponent<PurchaseRestorer>().pManager = purchaseManager;
         settingItems[0].neighborAbove = back;
@@ -91,6 +99,7 @@ public static class Scenes
         foreground.AddComponent<Overlay>();
 
         GameObject iap = Obj("IAPMenu");
+        iap.transform.localPosition = new Vector3(0, 0, -30); // in front of the menu and its locks
         IAPMenu iapMenu = iap.AddComponent<IAPMenu>();
         iapMenu.menuContent = Obj("IAPContent", iap.transform);
         iapMenu.menuContent.SetActive(false);

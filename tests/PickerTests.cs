@@ -45,14 +45,19 @@ public class PickerTests : GameTest
     }
 
     [Fact]
-    public void ALockButtonOpensTheStoreAndOnlyAPaidPurchaseUnlocks()
+    public void ALockCoversItsChapterOpensTheStoreAndOnlyAPaidPurchaseUnlocks()
     {
-        Do("click PlayButton", "wait 1", "click NextChapterBtn", "wait 1", "click LockBtn1", "wait 1");
+        for (int i = 1; i <= 21; i++) PlayerPrefs.SetInt("level" + i + "Unlocked", 1);
+        Go(0);
+        Do("click PlayButton", "wait 1", "click NextChapterBtn", "wait 1", "pad Action1", "wait 1");
+        Assert.Equal("ContentPurchaseButton", Focus);
+        Do("key Escape", "wait 1", "click LevelButton21", "wait 1");
+        Assert.Equal(1, Application.loadedLevel);
+        Assert.Equal(2, Output.Split("action=iapMenuViewed").Length - 1);
         Assert.Equal(1, Get<tk2dSprite>("ForegroundOverlay").color.a);
         Assert.True(Obj("IAPContent").activeSelf);
         Assert.Equal(new Vector3(1, 1, 1), Obj("IAPContent").transform.localScale);
         Assert.Equal("$0.99", Get<tk2dTextMesh>("ContentPurchaseButton").text);
-        Assert.Contains("action=iapMenuViewed", Output);
         Assert.Equal("ContentPurchaseButton", Focus);
 
         Do("click LockBtn1", "click ContentPurchaseButton");
@@ -70,6 +75,8 @@ public class PickerTests : GameTest
         Assert.False(Obj("IAPContent").activeSelf);
         Assert.Equal(0, Get<tk2dSprite>("ForegroundOverlay").color.a);
         Assert.Equal("BackButton", Focus);
+        Do("click LevelButton21", "wait 0.1");
+        Assert.Equal(22, Application.loadedLevel);
     }
 
     [Fact]

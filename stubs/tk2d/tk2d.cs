@@ -1,6 +1,6 @@
 // Small replacement for 2D Toolkit (tk2d), written from its callers in src/: a touchable UI item with
 // its events and neighbour links, a text mesh, a sprite's colour and a blank font placeholder.
-// Nothing is drawn; the host touches items by name.
+// Nothing is drawn; the host touches items by name, and a touch reaches the item in front there.
 using UnityEngine;
 
 public class tk2dUIItem : MonoBehaviour
@@ -12,20 +12,43 @@ public class tk2dUIItem : MonoBehaviour
     /// <summary>Links a focus controller follows.</summary>
     public tk2dUIItem neighborLeft, neighborRight, neighborAbove, neighborBelow;
 
+    /// <summary>Host-only: the size of the item's touch box around its position. An item without one is
+    /// reached only at itself.</summary>
+    public float areaWidth, areaHeight;
+
     /// <summary>A touch does nothing while the item is disabled or its object inactive.</summary>
     bool touchable { get { return enabled && gameObject.activeInHierarchy; } }
 
-    public void SimulateDown() { if (touchable) OnDown?.Invoke(); }
+    /// <summary>What a touch at this item's position reaches: the front-most (lowest z) active item whose
+    /// box holds it, or else this item.</summary>
+    tk2dUIItem touched
+    {
+        get
+        {
+            Vector3 at = transform.position;
+            tk2dUIItem front = this;
+            foreach (tk2dUIItem item in FindObjectsOfType(typeof(tk2dUIItem)))
+            {
+                Vector3 box = item.transform.position;
+                if (Mathf.Abs(at.x - box.x) * 2 < item.areaWidth && Mathf.Abs(at.y - box.y) * 2 < item.areaHeight
+                    && box.z < front.transform.position.z) front = item;
+            }
+            return front;
+        }
+    }
 
-    public void SimulateUp() { if (touchable) OnUp?.Invoke(); }
+    public void SimulateDown() { tk2dUIItem item = touched; if (item.touchable) item.OnDown?.Invoke(); }
+
+    public void SimulateUp() { tk2dUIItem item = touched; if (item.touchable) item.OnUp?.Invoke(); }
 
     /// <summary>Down, up, then click.</summary>
     public void SimulateClick()
     {
-        if (!touchable) return;
-        OnDown?.Invoke();
-        OnUp?.Invoke();
-        OnClick?.Invoke();
+        tk2dUIItem item = touched;
+        if (!item.touchable) return;
+        item.OnDown?.Invoke();
+        item.OnUp?.Invoke();
+        item.OnClick?.Invoke();
     }
 }
 
