@@ -12,17 +12,23 @@ public static class Program
 {
     const float FrameTime = 1f / 60f;
 
+    /// <summary>The prefs, kept between runs in the working directory, as Unity keeps them on disk.</summary>
+    const string PrefsFile = "prefs.json";
+
     public static void Main()
     {
-        Start();
+        Start(PrefsFile);
         for (string line; (line = Console.ReadLine()) != null;) Run(line);
+        Host.SavePrefs(PrefsFile);
     }
 
-    /// <summary>A fresh start from scene 0, which opens the main menu.</summary>
-    public static void Start()
+    /// <summary>A fresh start from scene 0, which opens the main menu; the prefs come from the file where
+    /// one is given and exists.</summary>
+    public static void Start(string prefsFile = null)
     {
         Host.BuildScene = Scenes.Build;
         Host.Begin(0);
+        if (prefsFile != null) Host.LoadPrefs(prefsFile);
         Wait(1f);
     }
 
@@ -82,7 +88,8 @@ public static class Program
     static string Show(string name)
     {
         GameObject go = Host.Objects.FirstOrDefault(o => o.name == name) ?? throw new ArgumentException("no object " + name);
-        string shown = name + ": " + (go.activeInHierarchy ? "active" : "inactive") + " at " + go.transform.position;
+        string shown = name + ": " + (go.activeInHierarchy ? "active" : "inactive") + " at " + go.transform.position
+            + ", rotation " + go.transform.localRotation.eulerAngles + ", scale " + go.transform.localScale;
         if (go.GetComponent<tk2dTextMesh>() is tk2dTextMesh text) shown += ", text \"" + text.text + "\"";
         if (go.GetComponent<tk2dSprite>() is tk2dSprite sprite) shown += ", colour " + sprite.color;
         if (go.GetComponent<tk2dUIItem>() is tk2dUIItem item) shown += ", item " + (item.enabled ? "enabled" : "disabled");

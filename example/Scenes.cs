@@ -123,7 +123,7 @@ public static class Scenes
     {
         SimpleCharacterInput boy = Character("BoyCharacter", -10);
         SimpleCharacterInput girl = Character("GirlCharacter", 10);
-        if (level > 40)
+        if (level > 40 || level == 2)
             girl.transform.parent = Obj("IceBlock", null, 10, 0).transform;
 
         GameObject controls = Obj("TouchControls", null, 0, -30);
