@@ -87,7 +87,7 @@ public static class Scenes
         for (int i = 0; i < 4; i++)
         {
             GameObject row = Obj(settingRows[i], menu.transform, 100, 12 - 12 * i);
-            settingItems[i] = Item(settingRows[i].Replace("Text", "Button"), row.transform, -20, 0);
+            settingItems[i] = Item(settingRows[i].Replace("Text", "Button"), row.transform, -20, 0); // clear of the locks' boxes
         }
         settingItems[3].gameObject.AddComponent<PurchaseRestorer>().pManager = purchaseManager;
         settingItems[0].neighborAbove = back;
