@@ -154,6 +154,12 @@ public static class Scenes
         transition.quitBtn = Item("QuitBtn", menu.transform, -0.08f, 0);
         transition.nextBtn = Item("NextBtn", menu.transform, -0.08f, 0);
         transition.retryBtn = Item("RetryBtn", menu.transform, -0.08f, 0);
+        // The screen's edge lies in front of the slot where a button is parked, so no touch reaches it
+        // there; the shown slots (-0.03, 0, 0.03) stay clear of its box.
+        tk2dUIItem edge = Item("ScreenEdge", menu.transform, -0.08f, 0);
+        edge.transform.localPosition = new Vector3(-0.08f, 0, -1);
+        edge.areaWidth = 0.05f;
+        edge.areaHeight = 1;
         transition.menuBar = Sprite(Obj("MenuBar", menu.transform), new Color(1, 1, 1, 0));
         transition.targetColor = new Color(1, 1, 1, 1);
         transition.blackScreen = black;

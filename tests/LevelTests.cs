@@ -131,8 +131,6 @@ public class LevelTests : GameTest
         Assert.Equal(3, PlayerPrefs.GetInt("Ch1HardcoreLastLevelComplete"));
         Assert.Equal(new Vector3(-0.03f, 0, 0), Pos("QuitBtn"));
         Assert.Equal(new Vector3(-0.08f, 0, 0), Pos("RetryBtn"));
-        Do("click RetryBtn", "wait 1");
-        Assert.Contains("Cannot retry", Output);
         Assert.Equal(4, Application.loadedLevel);
     }
 
@@ -155,6 +153,8 @@ public class LevelTests : GameTest
         Assert.Equal(new Vector3(-0.08f, 0, 0), Pos("NextBtn"));
         Assert.Equal(new Vector3(0.03f, 0, 0), Pos("RetryBtn"));
         Assert.Equal("QuitBtn", Focus);
+        Do("click NextBtn", "wait 1");
+        Assert.Equal(21, Application.loadedLevel);
         Do("pad DPadRight", "pad Action1", "wait 1");
         Assert.Equal(21, Application.loadedLevel);
 
