@@ -157,7 +157,7 @@ public static class Scenes
         // The screen's edge lies in front of the slot where a button is parked, so no touch reaches it
         // there; the shown slots (-0.03, 0, 0.03) stay clear of its box.
         tk2dUIItem edge = Item("ScreenEdge", menu.transform, -0.08f, 0);
-        edge.transform.localPosition = new Vector3(-0.08f, 0, -1);
+        edge.transform.Translate(0, 0, -1);
         edge.areaWidth = 0.05f;
         edge.areaHeight = 1;
         transition.menuBar = Sprite(Obj("MenuBar", menu.transform), new Color(1, 1, 1, 0));
