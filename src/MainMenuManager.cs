@@ -398,6 +398,7 @@ public class MainMenuManager : MonoBehaviour {
 					prevChptBtn.neighborRight = null;
 
 					backBtn.neighborRight = GameObject.Find ("LevelButton1").GetComponent<tk2dUIItem> ();
+					backBtn.neighborBelow = GameObject.Find ("LevelButton1").GetComponent<tk2dUIItem> ();
 
 				} else if (currentState == MenuState.World3) {
 					currentState = MenuState.World2;

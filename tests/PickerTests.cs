@@ -42,6 +42,8 @@ public class PickerTests : GameTest
         Do("click PrevChapterBtn", "wait 1", "pad LeftBumper", "wait 1");
         Assert.Equal(new Vector3(-24, 0, 0), Pos("LevelButton1"));
         Assert.Equal("LevelButton1", Focus);
+        Do("pad DPadUp", "pad DPadDown");
+        Assert.Equal("LevelButton1", Focus);
     }
 
     [Fact]
