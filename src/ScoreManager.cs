@@ -130,7 +130,7 @@ public class ScoreManager : MonoBehaviour {
 	
 	private void fusePieces() {
 			TweenParms tParms = new TweenParms();
-			tParms.Prop("color",new Color( 255, 255, 255, 255 ));
+			tParms.Prop("color",new Color( 1, 1, 1, 1 ));
 			tParms.UpdateType(UpdateType.TimeScaleIndependentUpdate);
 			tParms.Ease(EaseType.EaseInQuad);
 			HOTween.To( heartGlow, 2f, tParms );

@@ -102,7 +102,7 @@ public class LevelTests : GameTest
         Assert.Equal(new Vector3(1, 1, 1), Obj("HeartPiece1").transform.localScale);
         Assert.Equal(Vector3.zero, Obj("HeartPiece2").transform.localScale);
         Do("enter Heart2 BoyCharacter", "enter Heart3 BoyCharacter", "wait 2");
-        Assert.Equal(255, Get<tk2dSprite>("HeartGlow").color.a);
+        Assert.Equal(1, Get<tk2dSprite>("HeartGlow").color.a);
 
         Do("enter FinishZone BoyCharacter", "wait 0.5");
         Assert.Equal(0, PlayerPrefs.GetInt("level10complete"));
