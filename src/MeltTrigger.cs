@@ -13,9 +13,9 @@ public class MeltTrigger : MonoBehaviour {
 			
 			GameObject[] frozenObjects = GameObject.FindGameObjectsWithTag ("CharHitBox");
 
-			foreach (GameObject fozenObj in frozenObjects) {
-				Debug.Log ("unfreezing " + fozenObj.name);
-				fozenObj.GetComponent<Freezable> ().unfreeze ();
+			foreach (GameObject frozenObj in frozenObjects) {
+				Debug.Log ("unfreezing " + frozenObj.name);
+				frozenObj.GetComponent<Freezable> ().unfreeze ();
 			}
 
 			if (flameEffect != null) {
