@@ -9,7 +9,7 @@ public class HardcoreLevelButton : MonoBehaviour
 
 	int fullHearts;
 	bool isUnlocked;
-	int nextChapter;
+	int nextLevel;
 
 	void Start () 
 	{
@@ -21,10 +21,10 @@ public class HardcoreLevelButton : MonoBehaviour
 			gameObject.GetComponent<tk2dUIItem>().OnClick += btnClicked;
 			// Stored value is an absolute level number. Default (chapterNumber-1)*20 means none
 			// done. Chapter 2, stored 25: 26 - 20 shows 6.
-			nextChapter = PlayerPrefs.GetInt("Ch" + chapterNumber + "HardcoreLastLevelComplete", (chapterNumber - 1) * 20);
-			nextChapter = nextChapter + 1;
-			nextChapter = nextChapter - (20 * (chapterNumber - 1));
-			nextLevelText.text = nextChapter.ToString();
+			nextLevel = PlayerPrefs.GetInt("Ch" + chapterNumber + "HardcoreLastLevelComplete", (chapterNumber - 1) * 20);
+			nextLevel = nextLevel + 1;
+			nextLevel = nextLevel - (20 * (chapterNumber - 1));
+			nextLevelText.text = nextLevel.ToString();
 			unlockProgressText.gameObject.SetActive(false);
 		}
 		else
@@ -46,10 +46,10 @@ public class HardcoreLevelButton : MonoBehaviour
 
 	bool checkUnlocked()
 	{
-		int counter = 1;
+		int firstLevel = 1;
 		// Chapter 3 checks levels 41 to 60.
-		counter += (chapterNumber - 1) * 20;
-		for(int i = counter; i < counter + 20; i++)
+		firstLevel += (chapterNumber - 1) * 20;
+		for(int i = firstLevel; i < firstLevel + 20; i++)
 		{
 			bool[] score = PlayerPrefsX.GetBoolArray("level" + i + "heartScore", false, 3);
 			// A level counts only with all three hearts.
