@@ -100,7 +100,7 @@ public class LevelTransition : MonoBehaviour {
     /// buttons are linked for navigation, and focus lands on next or, when it is absent, on quit.
     /// </summary>
     private void setButtonTargetPositions() {
-        bool currentlyNormalMode = true;
+        bool notLastLevelOfWorld = true;
         //Can't retry in hardcore mode
         bool notHardcore = true;
         if (GameMode.Instance.currentMode == GameMode.Mode.hardcore) {
@@ -110,10 +110,10 @@ public class LevelTransition : MonoBehaviour {
         int level = Application.loadedLevel-1;
         // Levels 20, 40 and 60 close a world, so next is parked and left out of navigation.
         if (level % 20 == 0) {
-            currentlyNormalMode = false;
+            notLastLevelOfWorld = false;
         }
 
-        if(currentlyNormalMode && notHardcore) {           
+        if(notLastLevelOfWorld && notHardcore) {           
             retryTargetPos = new Vector3(-0.03f,0,0);   
             quitTargetPos = new Vector3(0f,0,0);
             nextTargetPos = new Vector3(0.03f,0,0);
@@ -123,7 +123,7 @@ public class LevelTransition : MonoBehaviour {
             nextBtn.neighborLeft = quitBtn;
             focusTarget = nextBtn;
         }
-        else if(currentlyNormalMode && !notHardcore) {
+        else if(notLastLevelOfWorld && !notHardcore) {
             quitTargetPos = new Vector3(-0.03f,0,0);
             nextTargetPos = new Vector3(0.03f,0,0);
             retryTargetPos = new Vector3(-0.08f,0,0);
@@ -131,7 +131,7 @@ public class LevelTransition : MonoBehaviour {
             nextBtn.neighborLeft = quitBtn;
             focusTarget = nextBtn;
         }
-        else if(!currentlyNormalMode && notHardcore) {
+        else if(!notLastLevelOfWorld && notHardcore) {
             quitTargetPos = new Vector3(-0.03f,0,0);
             retryTargetPos = new Vector3(0.03f,0,0);
             nextTargetPos = new Vector3(-0.08f,0,0);
@@ -139,7 +139,7 @@ public class LevelTransition : MonoBehaviour {
             retryBtn.neighborLeft = quitBtn;
             focusTarget = quitBtn;
         }
-        else if(!currentlyNormalMode && !notHardcore) {
+        else if(!notLastLevelOfWorld && !notHardcore) {
             quitTargetPos = new Vector3(0f,0,0);
             nextTargetPos = new Vector3(-0.08f,0,0);
             retryTargetPos = new Vector3(-0.08f,0,0);
