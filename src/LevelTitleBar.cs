@@ -52,20 +52,20 @@ public class LevelTitleBar : MonoBehaviour {
 
     private void setText() {
         int worldSubtract = 0;
-        int worldLevel = 1;
+        int worldNumber = 1;
         // Scene index minus one is the global level number. Scene 26 gives level 25, shown as "2 -
         // 5". Level 40 is "2 - 20" and level 41 is "3 - 1".
         if (Application.loadedLevel-1 > 40)
         {
             worldSubtract = 40;
-            worldLevel = 3;
+            worldNumber = 3;
         }
         else if (Application.loadedLevel-1 > 20)
         {
             worldSubtract = 20;
-            worldLevel = 2;
+            worldNumber = 2;
         }
-        int levelCount = Application.loadedLevel - 1 - worldSubtract;
+        int levelInWorld = Application.loadedLevel - 1 - worldSubtract;
         // Only these languages swap the font. Any other language keeps the mesh's current one.
         if (localizer.language.Equals("Chinese"))
         {
@@ -79,7 +79,7 @@ public class LevelTitleBar : MonoBehaviour {
         {
             text.font = localizer.japFont;
         }
-        string newText = localizer.getString("Level") + " " + worldLevel + " - " + levelCount;
+        string newText = localizer.getString("Level") + " " + worldNumber + " - " + levelInWorld;
         text.text = newText;
         // maxChars is set to the full length so the mesh never truncates the title.
         text.maxChars = newText.Length;
