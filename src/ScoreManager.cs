@@ -100,8 +100,6 @@ public class ScoreManager : MonoBehaviour {
 	// PRIVATE
 	
 	private void addPiece(int pieceNum) {
-		TweenParms tParms = new TweenParms();
-	
 		switch(pieceNum) {
 		case 0:
 			tweenPiece(hp1.transform);
